@@ -115,6 +115,7 @@ public class GameTests
         Program.play("click", 0);
         Program.play("wait", 0.1f);
         Assert.Equal("Timer: 30", Program.text("Timer"));
+        Assert.Equal("Score: 0", Program.text("Score"));
         Assert.Equal(6, coins.Length);
     }
 }
