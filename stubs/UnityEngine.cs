@@ -192,14 +192,14 @@ namespace UnityEngine
                 }
             }
 
-            // Physics: objects whose sprites overlap touch.
+            // Physics: objects whose sprites (all of one size) overlap touch.
             GameObject[] bodies = live().Where(o => o.GetComponent<SpriteRenderer>() != null).ToArray();
             foreach (GameObject a in bodies)
             {
                 foreach (GameObject b in bodies)
                 {
-                    Vector3 p = a.transform.position, q = b.transform.position;
-                    if (a != b && Math.Abs(p.x - q.x) < 1 && Math.Abs(p.y - q.y) < 1 && scene.Contains(a) && scene.Contains(b))
+                    Vector3 p = a.transform.position, q = b.transform.position, size = a.GetComponent<SpriteRenderer>().bounds.size;
+                    if (a != b && Math.Abs(p.x - q.x) < size.x && Math.Abs(p.y - q.y) < size.y && scene.Contains(a) && scene.Contains(b))
                     {
                         foreach (MonoBehaviour behaviour in a.components.OfType<MonoBehaviour>())
                         {
